@@ -23,8 +23,9 @@ public class Obstacle_Motion : MonoBehaviour
     public Vector3 mode_shift_position; 
     public Vector3 mode_shift_scale;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called when the scene loads, before any Start, so a reset or mode shift before the
+    // course first opens is kept
+    void Awake()
     {
         mode_shift_position = new Vector3(0f, 0f, 0f);
         mode_shift_scale = new Vector3(1f, 1f, 1f);
@@ -33,7 +34,7 @@ public class Obstacle_Motion : MonoBehaviour
         localScale = transform.localScale;
         localPosition = transform.localPosition;
         time = 0f;
-        // Phases are entered in degrees and converted to radians once here, so Start must not run
+        // Phases are entered in degrees and converted to radians once here, so Awake must not run
         // twice on the same component.
         scale_phase *= Mathf.PI / 180;
         position_phase *= Mathf.PI / 180;

@@ -17,8 +17,9 @@ public class PlayerController : MonoBehaviour
     public bool crash;
     public bool invincible;
     
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called when the scene loads, before any Start, so a reset before the course first
+    // opens already has the start position
+    void Awake()
     {
         init_player_position = transform.position;
     }

@@ -229,13 +229,16 @@ public class Stage_Manager : MonoBehaviour
 
         
         // Restart tears down only the course given by CurrentStage, then returns to stage 0 with
-        // the opening board shown.
+        // the opening board shown; a pending return after a crash or clear is cancelled.
         if (Input.GetKeyDown(KeyCode.R))
         {
             OpeningBoard.SetActive(true);
             Camera1.transform.position = init_camera_position1;
             Camera2.transform.position = init_camera_position2;
-
+            RestartWait = false;
+            NewstartWait = false;
+            CrashBoard.SetActive(false);
+            ClearBoard.SetActive(false);
 
             // CurrentStage keeps growing past 2, so every course choice uses modulo TotalStage.
             if(CurrentStage % TotalStage == 0) //forest

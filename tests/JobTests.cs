@@ -56,7 +56,7 @@ public class JobTests
 
         Play("wait 0.2");
         Assert.Equal(new[] { true, false, false }, Roads.Select(r => r.activeSelf));
-        // Their Start ran before the reset, so the vehicles went back to where they stood.
+        // Their start positions were taken at load, so the vehicles went back to where they stood.
         AssertAt(0f, -5f, Stage_Manager.Ship);
         AssertAt(15f, -5f, Stage_Manager.Stick);
     }
@@ -196,6 +196,13 @@ public class JobTests
     }
 
     [Fact]
+    public void Mode_chosen_at_the_opening_holds_on_the_first_course()
+    {
+        Play("m", "enter", "wait 0.2");
+        Assert.Equal(-0.4f, Stage_Manager.Forest1.GetComponent<Obstacle_Motion>().mode_shift_position.y);
+    }
+
+    [Fact]
     public void Skip_resets_and_hides_the_course_and_shows_the_next_one()
     {
         Play("enter", "left 0.2", "s");
@@ -225,6 +232,27 @@ public class JobTests
 
         Play("enter");
         Assert.True(Stage_Manager.ForestRoad.activeSelf);
+    }
+
+    [Fact]
+    public void Restart_at_the_opening_leaves_the_forest_as_it_stands()
+    {
+        Play("r", "enter", "wait 0.5");
+        Assert.False(Stage_Manager.CrashBoard.activeSelf);
+        AssertAt(-15f, -5f, Stage_Manager.Car);
+    }
+
+    [Theory]
+    [InlineData("up 1")]
+    [InlineData("left 0.6,up 2.4,right 0.6")]
+    public void Restart_in_the_wait_after_a_crash_or_clear_cancels_the_return(string drive)
+    {
+        Play("enter", "wait 0.2");
+        Play(drive.Split(','));
+        Play("r", "wait 3");
+        Assert.Equal(new[] { false, false, false }, Roads.Select(r => r.activeSelf));
+        Assert.False(Stage_Manager.CrashBoard.activeSelf || Stage_Manager.ClearBoard.activeSelf);
+        AssertCamerasAt(-30f, 20f, 20f);
     }
 
     [Fact]

@@ -53,7 +53,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        internal bool started;
+        internal bool awake, started;
 
         // Calls the method of that name that the script declares, as Unity sends its messages.
         internal void Send(string message, object argument = null)

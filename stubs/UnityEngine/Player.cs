@@ -69,12 +69,18 @@ namespace UnityEngine
             Display.displays = Enumerable.Range(0, displays).Select(i => new Display(i == 0)).ToArray();
         }
 
-        // Start once, then Update, on each behaviour of an active object in the order they were added;
-        // then contacts; then the keys of this frame are let go.
+        // Awake once, before any Start, then Start once, then Update, on each behaviour of an active
+        // object in the order they were added; then contacts; then the keys of this frame are let go.
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             var behaviours = components.OfType<MonoBehaviour>().ToList();
+            foreach (var behaviour in behaviours)
+                if (!behaviour.awake && behaviour.gameObject.activeInHierarchy)
+                {
+                    behaviour.awake = true;
+                    behaviour.Send("Awake");
+                }
             foreach (var behaviour in behaviours)
                 if (!behaviour.started && behaviour.gameObject.activeInHierarchy)
                 {
