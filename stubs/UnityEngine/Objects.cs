@@ -53,7 +53,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        internal bool awake, started;
+        // The once-only messages (Awake, Start) already sent.
+        internal readonly HashSet<string> sent = new HashSet<string>();
 
         // Calls the method of that name that the script declares, as Unity sends its messages.
         internal void Send(string message, object argument = null)

@@ -75,20 +75,11 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             var behaviours = components.OfType<MonoBehaviour>().ToList();
+            foreach (var message in new[] { "Awake", "Start" })
+                foreach (var behaviour in behaviours)
+                    if (behaviour.gameObject.activeInHierarchy && behaviour.sent.Add(message)) behaviour.Send(message);
             foreach (var behaviour in behaviours)
-                if (!behaviour.awake && behaviour.gameObject.activeInHierarchy)
-                {
-                    behaviour.awake = true;
-                    behaviour.Send("Awake");
-                }
-            foreach (var behaviour in behaviours)
-                if (!behaviour.started && behaviour.gameObject.activeInHierarchy)
-                {
-                    behaviour.started = true;
-                    behaviour.Send("Start");
-                }
-            foreach (var behaviour in behaviours)
-                if (behaviour.started && behaviour.gameObject.activeInHierarchy) behaviour.Send("Update");
+                if (behaviour.sent.Contains("Start") && behaviour.gameObject.activeInHierarchy) behaviour.Send("Update");
             Contacts();
             Input.EndFrame();
         }
