@@ -7,12 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the example's scene with the keys and arrows typed as a player would.
-public class JobTests
+public class GameTests
 {
     private static GameObject[] Roads => new[] { Stage_Manager.ForestRoad, Stage_Manager.SeaRoad, Stage_Manager.PipeRoad };
     private static GameObject[] Vehicles => new[] { Stage_Manager.Car, Stage_Manager.Ship, Stage_Manager.Stick };
 
-    public JobTests()
+    public GameTests()
     {
         Stage_Manager.CurrentStage = Stage_Manager.CurrentMode = Stage_Manager.HintVisible = 0;
         Stage_Manager.InitWait1 = Stage_Manager.InitWait2 = Stage_Manager.NewstartWait = Stage_Manager.RestartWait = false;
