@@ -160,7 +160,7 @@ public class GameTests
         Assert.Equal(skips + 1, Stage_Manager.CurrentStage);
 
         Play("wait 3");
-        int next = (skips + 1) % 3;
+        int next = (skips + 1) % Stage_Manager.TotalStage;
         Assert.False(Stage_Manager.ClearBoard.activeSelf);
         Assert.True(Roads[next].activeSelf);
         AssertCamerasAt(-15f + 15f * next, 3.15f, -3.15f);
