@@ -251,7 +251,7 @@ public class Stage_Manager : MonoBehaviour
                 ForestRoad.SetActive(false);
                   
             }
-            else if(CurrentStage % TotalStage == 1) //sear
+            else if(CurrentStage % TotalStage == 1) //sea
             {
                 GoalSea.GetComponent<Goal>().goal = false;
                 SeaResetPosition();
@@ -349,7 +349,7 @@ public class Stage_Manager : MonoBehaviour
                 Camera1.transform.position = new Vector3(0f, 3.15f, init_camera_position1.z);
                 Camera2.transform.position = new Vector3(0f, -3.15f, init_camera_position2.z);   
             }
-            else if(CurrentStage % TotalStage == 1) //sear
+            else if(CurrentStage % TotalStage == 1) //sea
             {
                 SeaResetPosition();
                 SeaModeReset();
